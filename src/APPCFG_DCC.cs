@@ -1,0 +1,7 @@
+namespace QuaveNex
+{
+    public class APPCFG_DCC
+    {
+        public string SOMEVALUE;
+    }
+}
