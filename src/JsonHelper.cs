@@ -11,7 +11,7 @@ namespace QuaveNex
     /// </summary>
     public static class AQFuncEx
     {
-        public static string ToJson(object obj)
+        public static string ToJson(this object obj)
         {
             JavaScriptSerializer jsSerializer = new JavaScriptSerializer();
             return jsSerializer.Serialize(obj);

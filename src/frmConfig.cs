@@ -7,7 +7,7 @@ using Microsoft.Win32;
 
 namespace QuaveNex
 {
-    public partial class frmABNaM010 : Form
+    public partial class frmConfig : Form
     {
         #region Field
         // 실행모드(Prompt:환경정보설정)
@@ -19,7 +19,7 @@ namespace QuaveNex
         #endregion
 
         #region Constructor
-        public frmABNaM010(AQAPPINFO appInfo)
+        public frmConfig(AQAPPINFO appInfo)
         {
             InitializeComponent();
 
