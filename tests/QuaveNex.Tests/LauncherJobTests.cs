@@ -31,10 +31,7 @@ namespace QuaveNex.Tests
             File.WriteAllText(Path.Combine(serverRoot, "appfiles.json"),
                 "[{\"key\":\"AQAPM\",\"Enable\":\"Y\",\"NodeValue\":\"AQAPM.EXE\"},{\"key\":\"AQRPT\",\"Enable\":\"N\",\"NodeValue\":\"AQRPT.EXE\"}]");
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            port = FreePort();
             server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Stubs, "aqua_server.py") + "\" " + port + " \"" + serverRoot + "\"") { UseShellExecute = false });
             for (int i = 0; i < 100 && !Listening(); i++) Thread.Sleep(100);
 
@@ -57,6 +54,15 @@ namespace QuaveNex.Tests
                 if (File.Exists(Path.Combine(dir.FullName, "stubs", "aqua_server.py"))) return Path.Combine(dir.FullName, "stubs");
             }
             throw new DirectoryNotFoundException("stubs/aqua_server.py");
+        }
+
+        internal static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int free = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return free;
         }
 
         bool Listening()

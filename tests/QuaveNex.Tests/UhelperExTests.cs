@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 namespace QuaveNex.Tests
@@ -29,10 +27,7 @@ namespace QuaveNex.Tests
         [Fact]
         public void CallSVC_WithNothingListening_GivesAnErrorResult()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = LauncherJobTests.FreePort();
 
             AQ_SVCRCV rcv = UhelperEx.CallSVC("http://127.0.0.1:" + port + "/SVC", "APPCFG.svc", "GetAppFiles");
 
