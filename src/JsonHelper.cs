@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Runtime.Serialization.Json;
@@ -22,8 +23,8 @@ namespace QuaveNex
             JavaScriptSerializer jsSerializer = new JavaScriptSerializer();
 
             object[] TJA = jsSerializer.Deserialize(json, typeof(object[])) as object[];
-            DataTable dt = jsSerializer.Deserialize<DataTable>(json);
-            return objToDataTable(TJA);
+            DataTable dt = objToDataTable(TJA);
+            return dt;
         }
         public static DataTable objToDataTable(object[] objarray)
         {
@@ -40,6 +41,16 @@ namespace QuaveNex
                 dc.DataType = item.PropertyType;
                 dt.Columns.Add(dc);
             }
+            // JSON 객체(Dictionary)는 키를 컬럼으로 사용
+            foreach (object obj in objarray)
+            {
+                var dic = obj as IDictionary<string, object>;
+                if (dic == null) continue;
+                foreach (string key in dic.Keys)
+                {
+                    if (!dt.Columns.Contains(key)) dt.Columns.Add(key, typeof(object));
+                }
+            }
             if (objarray.Length > 0)
             {
                 foreach (object obj in objarray)
@@ -49,6 +60,11 @@ namespace QuaveNex
                     foreach (PropertyInfo item in properties)
                     {
                         dr[item.Name] = item.GetValue(obj, null);
+                    }
+                    var dic = obj as IDictionary<string, object>;
+                    if (dic != null)
+                    {
+                        foreach (KeyValuePair<string, object> kv in dic) dr[kv.Key] = kv.Value ?? System.DBNull.Value;
                     }
 
                     dt.Rows.Add(dr);

@@ -277,7 +277,7 @@ namespace QuaveNex
                 //1.3.1 실행환경
                 string _ROOT      = System.Environment.CurrentDirectory;
                 string _FILENAME  = dt.Rows[i]["Filename"].ToString();
-                string _FILEPATH  = dt.Rows[i]["FileSetupPath"].ToString();
+                string _FILEPATH  = dt.Rows[i]["FileSetupPath"].ToString().TrimStart('\\');
                 string _FILESRC   = dt.Rows[i]["FileServicePath"].ToString();
                 string _OLDVER    = dt.Rows[i]["LastMaintDate"].ToString();
                 string _NEWVER    = GetLastMaintDate(Path.Combine(_ROOT, _FILEPATH), _FILENAME);
@@ -285,7 +285,7 @@ namespace QuaveNex
                 //1.3.2 업데이트 버전주 판단 
                 if (String.IsNullOrEmpty(_NEWVER) || _OLDVER != _NEWVER)
                 {
-                    if (DownloadClientSetupFile(_FILESRC, _FILENAME, System.IO.Path.Combine(_ROOT, _FILEPATH.Replace(@"\", ""))))
+                    if (DownloadClientSetupFile(_FILESRC, _FILENAME, System.IO.Path.Combine(_ROOT, _FILEPATH)))
                     {
                         prgMonitor.SetWorkingLog(dt.Rows.Count, i + 1, _FILENAME, "UPDATED!");
                     }

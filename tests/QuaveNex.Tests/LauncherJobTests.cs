@@ -118,11 +118,17 @@ namespace QuaveNex.Tests
         [Fact]
         public void Run_LeavesUnchangedFiles_FetchesFilesWhoseTimeChanged()
         {
+            // A setup path with Windows separators, leading and nested.
+            Directory.CreateDirectory(Path.Combine(serverRoot, "files", "\\a\\b"));
+            File.WriteAllText(Path.Combine(serverRoot, "files", "\\a\\b", "in.txt"), "nested file");
             RunLauncher();
-            string top = Path.Combine(client, "top.txt");
+            string top = Path.Combine(client, "top.txt"), nested = Path.Combine(client, "a\\b", "in.txt");
             DateTime kept = File.GetLastWriteTime(top);
             File.WriteAllText(top, "local change");
             File.SetLastWriteTime(top, kept);
+            kept = File.GetLastWriteTime(nested);
+            File.WriteAllText(nested, "local change");
+            File.SetLastWriteTime(nested, kept);
             string served = Path.Combine(serverRoot, "files", "sub", "lib.bin");
             File.WriteAllBytes(served, new byte[] { 9, 9 });
             File.SetLastWriteTime(served, DateTime.Now.AddHours(-1));
@@ -130,6 +136,7 @@ namespace QuaveNex.Tests
             RunLauncher();
 
             Assert.Equal("local change", File.ReadAllText(top));
+            Assert.Equal("local change", File.ReadAllText(nested));
             AssertSameFile("sub", "lib.bin");
         }
 

@@ -25,6 +25,16 @@ namespace QuaveNex.Tests
         }
 
         [Fact]
+        public void ToDataTable_TurnsAJsonArrayOfObjectsIntoRows()
+        {
+            var dt = AQFuncEx.ToDataTable("[{\"key\":\"AQAPM\",\"Enable\":\"Y\"},{\"key\":\"AQRPT\",\"Enable\":\"N\"}]");
+
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal("AQRPT", dt.Rows[1]["key"]);
+            Assert.Equal("N", dt.Rows[1]["Enable"]);
+        }
+
+        [Fact]
         public void CallSVC_WithNothingListening_GivesAnErrorResult()
         {
             int port = LauncherJobTests.FreePort();
