@@ -60,11 +60,13 @@ namespace QuaveNex
 
                 // A non-success HTTP status throws WebException, which the catch turns into an
                 // error result.
-                HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse;
-                StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream());
-                string resultValue = streamReader.ReadToEnd();
+                using (HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse)
+                using (StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream()))
+                {
+                    string resultValue = streamReader.ReadToEnd();
 
-                return GetSVCRCV(resultValue);
+                    return GetSVCRCV(resultValue);
+                }
             }
             catch (Exception ex)
             {

@@ -421,6 +421,10 @@ namespace QuaveNex
                 MessageBox.Show(ex.Message, "ERROR:DownloadClientSetupFile()", MessageBoxButtons.OK);
                 return false;
             }
+            finally
+            {
+                client.Dispose();
+            }
         }
 
         private static bool IsPlainFileName(string fileName)
