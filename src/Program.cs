@@ -98,8 +98,7 @@ namespace QuaveNex
 
                     //100.020
                     lpStep = "100.020";
-                    string ps4 = string.Format("KAR({0})", currentPrc.Id);
-                    ExecuteProgram(TargetName, ps4);
+                    ExecuteProgram(TargetName, string.Format("KAR({0})", currentPrc.Id));
 
                 }
                 catch (Exception ex)
@@ -279,11 +278,11 @@ namespace QuaveNex
                 string _FILENAME  = dt.Rows[i]["Filename"].ToString();
                 string _FILEPATH  = dt.Rows[i]["FileSetupPath"].ToString().TrimStart('\\');
                 string _FILESRC   = dt.Rows[i]["FileServicePath"].ToString();
-                string _OLDVER    = dt.Rows[i]["LastMaintDate"].ToString();
-                string _NEWVER    = GetLastMaintDate(Path.Combine(_ROOT, _FILEPATH), _FILENAME);
+                string _NEWVER    = dt.Rows[i]["LastMaintDate"].ToString();
+                string _OLDVER    = GetLastMaintDate(Path.Combine(_ROOT, _FILEPATH), _FILENAME);
 
                 //1.3.2 업데이트 버전주 판단 
-                if (String.IsNullOrEmpty(_NEWVER) || _OLDVER != _NEWVER)
+                if (String.IsNullOrEmpty(_OLDVER) || _NEWVER != _OLDVER)
                 {
                     if (DownloadClientSetupFile(_FILESRC, _FILENAME, System.IO.Path.Combine(_ROOT, _FILEPATH)))
                     {
@@ -346,7 +345,7 @@ namespace QuaveNex
         /// <returns></returns>
         static string GetLastMaintDate(string path, string file)
         {
-            string filePath = Path.Combine(path, @file);
+            string filePath = Path.Combine(path, file);
             string res      = null;
             if (File.Exists(filePath))
             {
