@@ -49,10 +49,10 @@ namespace QuaveNex
                 // 로컬서비스
                 XmlNode svcrootxml = cfgxml.CreateElement("ServiceRoot");
                 svcxml.AppendChild(svcrootxml);
-                XmlElement svceParentE = (XmlElement)svcrootxml;
+                XmlElement svcrootElm = (XmlElement)svcrootxml;
                 // GetNodeVal and SetNodeVal match on this "key" attribute, e.g. key "RUN" under
                 // "QuaveNex/Services/ServiceRoot"; its text starts empty.
-                svceParentE.SetAttribute("key", "RUN");
+                svcrootElm.SetAttribute("key", "RUN");
 
                 // 실행설정
                 XmlNode execxml = cfgxml.CreateElement("Execute");
