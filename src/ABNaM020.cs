@@ -50,7 +50,6 @@ namespace QuaveNex
         {
             int prgWidth = 0;
 
-            prgWidth = 0;
             if (prgValue == MaxValue)
             {
                 prgWidth = plnPrgMax.Width - (plnPrgMax.Padding.Left * 4);
