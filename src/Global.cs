@@ -105,7 +105,7 @@ namespace QuaveNex
             rcv.MessageType = resultObj["MessageType"];
             rcv.MessageText = resultObj["MessageText"];
             // Only the exact lowercase text "true" counts; "True" gives false.
-            rcv.IsError = (resultObj["IsError"] == "true") ? true : false;
+            rcv.IsError = resultObj["IsError"] == "true";
 
             rcv.ResultSet = JsonConvert.DeserializeObject<DataTable>(resultObj["ResultSet"]);
             rcv.OutputSet = JsonConvert.DeserializeObject<DataTable>(resultObj["OutputSet"]);
