@@ -10,7 +10,7 @@ namespace QuaveNex
     public class AQ_Process
     {
         /// <summary>
-        /// 프로세스 겯중
+        /// 프로세스 실행중
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>

@@ -115,7 +115,7 @@ namespace QuaveNex
 
 
         /// <summary>
-        /// 서비스 Excpetion 값 정리
+        /// 서비스 Exception 값 정리
         /// </summary>
         public static AQ_SVCRCV GetSVCRCV(Exception ex)
         {
@@ -181,7 +181,7 @@ namespace QuaveNex
     partial class frmABNaM010
     {
         /// <summary>
-        /// MSVC Designer가 필요합니다.
+        /// Windows Form Designer가 필요합니다.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 

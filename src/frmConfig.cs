@@ -61,7 +61,7 @@ namespace QuaveNex
 
         #endregion
 
-        #region Contorol Event
+        #region Control Event
 
 
         private void frmConfig_FormClosing(object sender, FormClosingEventArgs e)
