@@ -23,8 +23,7 @@ namespace QuaveNex
             JavaScriptSerializer jsSerializer = new JavaScriptSerializer();
 
             object[] TJA = jsSerializer.Deserialize(json, typeof(object[])) as object[];
-            DataTable dt = objToDataTable(TJA);
-            return dt;
+            return objToDataTable(TJA);
         }
         public static DataTable objToDataTable(object[] objarray)
         {
